@@ -753,7 +753,7 @@ namespace plcMonitor
 
         private void timerMonitorPLC_Tick(object sender, EventArgs e)
         {
-            getmaterials();
+            lastDBStatus = getmaterials() ? "OK" : "Error";
 
             lastPLCStatus = "OK";
             bool isError = false;
