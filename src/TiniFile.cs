@@ -326,15 +326,19 @@ namespace plcMonitor
 			string sValue = ReadString(Section, Ident, SvalDefault);
 			//Uppercase our string
 			sValue = sValue.ToUpper();
-			// Only the first character counts: "1", "T" and "Y" in any case mean true; any other
-			// stored text gives the default, not false. An empty stored value makes indexing the
-			// first character throw.
+			// Only the first character counts: "1", "T" and "Y" in any case mean true, "0", "F" and
+			// "N" false; any other stored text gives the default. An empty stored value makes
+			// indexing the first character throw.
 			switch(sValue[0])
 			{
 				case '1':
 				case 'T':
 				case 'Y':
 					return true;
+				case '0':
+				case 'F':
+				case 'N':
+					return false;
 			}
 			return Default;//not found, return Default.
 		}
@@ -389,8 +393,8 @@ namespace plcMonitor
 				for(int i=0; i<RetVal.Length; i++)
 				{
 					// Each line is expected to be Name=Value; a line without '=' throws here, and
-					// a value that contains '=' keeps only the text before its first '='.
-					string[] NameVal = RetVal[i].Split('=');
+					// a value that contains '=' is kept whole.
+					string[] NameVal = RetVal[i].Split(new char[] {'='}, 2);
 					RetVal[i] = NameVal[1];
 				}   
 				return RetVal;
