@@ -115,6 +115,8 @@ namespace SqlServer
                     w.Write(new byte[] { 15, 0, 0x07, 0xD0, 0, 0, 2, 0, 0 });
                     break;
                 case LOGIN7:
+                    // ENVCHANGE to the server's collation, which SqlClient sends string parameters in,
+                    // then LOGINACK for TDS 7.4 and DONE.
                     w.Write((byte)0xE3);
                     w.Write((ushort)8);
                     w.Write((byte)7);

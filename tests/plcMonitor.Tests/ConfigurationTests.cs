@@ -64,13 +64,15 @@ namespace plcMonitor.Tests
                 Assert.Equal("SLC500", Get<ComboBox>(form, "cbController").SelectedItem);
 
                 File.AppendAllText(standIns.InFolder("plcconfig.csv"), "Press 23,127.0.0.22,2,3,eip,mlc,B3:0\n");
-                rows = Lookup(form, (dialog, list) =>
+                Lookup(form, (dialog, list) =>
                 {
                     Click(dialog, "button1_Click");
+                    rows = list.Items.Count;
                     list.Items.Cast<ListViewItem>().First(item => item.Text == "Press 23").Selected = true;
                     Click(dialog, "listViewPLCData_ItemActivate");
                 });
 
+                Assert.Equal(5, rows);
                 Assert.Equal("Press 23", Get<TextBox>(form, "tbName").Text);
                 Assert.Equal("EIP", Get<ComboBox>(form, "cbDriver").SelectedItem);
                 Assert.Equal("MICROLOGIX", Get<ComboBox>(form, "cbController").SelectedItem);
