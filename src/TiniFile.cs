@@ -326,18 +326,16 @@ namespace plcMonitor
 			string sValue = ReadString(Section, Ident, SvalDefault);
 			//Uppercase our string
 			sValue = sValue.ToUpper();
-			// Only the first character counts: "1", "T" and "Y" in any case mean true, "0", "F" and
-			// "N" false; any other stored text gives the default. An empty stored value makes
-			// indexing the first character throw.
+			// Only the first character counts: "1", "T" and "Y" in any case mean true, and "F", as
+			// WriteBool writes it, false; any other stored text gives the default. An empty stored
+			// value makes indexing the first character throw.
 			switch(sValue[0])
 			{
 				case '1':
 				case 'T':
 				case 'Y':
 					return true;
-				case '0':
 				case 'F':
-				case 'N':
 					return false;
 			}
 			return Default;//not found, return Default.

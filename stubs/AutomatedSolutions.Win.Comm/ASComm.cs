@@ -184,7 +184,7 @@ namespace AutomatedSolutions.Win.Comm
                     if (value && timer == null)
                     {
                         context = SynchronizationContext.Current;
-                        timer = new Timer(Poll, null, updateRate, System.Threading.Timeout.Infinite);
+                        timer = new Timer(Poll, null, updateRate, Timeout.Infinite);
                     }
                     else if (!value && timer != null)
                     {
@@ -203,7 +203,7 @@ namespace AutomatedSolutions.Win.Comm
                 lock (Items)
                 {
                     updateRate = value;
-                    timer?.Change(value, System.Threading.Timeout.Infinite);
+                    timer?.Change(value, Timeout.Infinite);
                 }
             }
         }
@@ -228,7 +228,7 @@ namespace AutomatedSolutions.Win.Comm
                 items = Items.Where(item => item.Active).ToArray();
             Read(items, context);
             lock (Items)
-                timer?.Change(updateRate, System.Threading.Timeout.Infinite);
+                timer?.Change(updateRate, Timeout.Infinite);
         }
 
         private void Read(Item[] items, SynchronizationContext context)
