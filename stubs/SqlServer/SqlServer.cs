@@ -175,11 +175,9 @@ namespace SqlServer
                     break;
                 case "checkifgantrymaterialreceived":
                     List<string[]> materials = Table("materials.csv");
-                    string[] columns = materials[0];
-                    Rows(w, materials.Where((row, i) => i == 0 ||
-                            row[Array.IndexOf(columns, "gantry")] == parameters["@gantry"] &&
-                            row[Array.IndexOf(columns, "station")] == parameters["@station"])
-                        .Select(row => new[] { row[Array.IndexOf(columns, "stockno")], row[Array.IndexOf(columns, "serial")] })
+                    int[] at = new[] { "gantry", "station", "stockno", "serial" }.Select(column => Array.IndexOf(materials[0], column)).ToArray();
+                    Rows(w, materials.Where((row, i) => i == 0 || row[at[0]] == parameters["@gantry"] && row[at[1]] == parameters["@station"])
+                        .Select(row => new[] { row[at[2]], row[at[3]] })
                         .ToList());
                     break;
                 case "sp_send_cdosysmail":
