@@ -327,8 +327,8 @@ namespace plcMonitor
 			//Uppercase our string
 			sValue = sValue.ToUpper();
 			// Only the first character counts: "1", "T" and "Y" in any case mean true, and "F", as
-			// WriteBool writes it, false; any other stored text gives the default. An empty stored
-			// value makes indexing the first character throw.
+			// WriteBool writes it, false; any other stored text gives the default, and so does an
+			// empty stored value, which ReadString reads as missing.
 			switch(sValue[0])
 			{
 				case '1':
@@ -390,10 +390,10 @@ namespace plcMonitor
 			{
 				for(int i=0; i<RetVal.Length; i++)
 				{
-					// Each line is expected to be Name=Value; a line without '=' throws here, and
-					// a value that contains '=' is kept whole.
+					// Each line is expected to be Name=Value; a line without '=' has an empty
+					// value, and a value that contains '=' is kept whole.
 					string[] NameVal = RetVal[i].Split(new char[] {'='}, 2);
-					RetVal[i] = NameVal[1];
+					RetVal[i] = NameVal.Length > 1 ? NameVal[1] : "";
 				}   
 				return RetVal;
 			}

@@ -298,7 +298,8 @@ int GetPrivateProfileSection(const char *app, char *buf, int size, const char *f
         if ((key = entry(p.line[i], &len, &value, &value_len)) != NULL)
         {
             text = malloc(len + value_len + 2);
-            sprintf(text, "%.*s=%.*s", (int)len, key, (int)value_len, value);
+            /* A line without '=' comes back as it stands, as on Windows. */
+            sprintf(text, strchr(p.line[i], '=') != NULL ? "%.*s=%.*s" : "%.*s", (int)len, key, (int)value_len, value);
             fits = append(buf, size, &n, text, strlen(text));
             free(text);
         }

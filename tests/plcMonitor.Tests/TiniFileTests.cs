@@ -79,6 +79,11 @@ namespace plcMonitor.Tests
             Assert.Equal("none", ini.ReadString("Main", "Empty", "none"));
             Assert.False(ini.ValueExists("Main", "Empty"));
             Assert.Equal(255, ini.ReadString("Main", "Long", "").Length);
+
+            // A section line without '=' has no value part.
+            File.AppendAllText(Path.Combine(folder, "windows.ini"), "[Lines]\nplain\nKey=a=b\n");
+            Assert.Equal(new[] { "plain", "Key=a=b" }, ini.ReadSection("Lines"));
+            Assert.Equal(new[] { "", "a=b" }, ini.ReadSectionValues("Lines"));
         }
     }
 }
