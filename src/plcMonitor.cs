@@ -155,6 +155,14 @@ namespace plcMonitor
 
             if (checkBoxMonitorOnLaunch.Checked)
             {
+                // No gantry is marked yet at start: mark the one of the saved Gantry field
+                TreeNode gantryNode;
+                if (asCommNode != null && getChannel(asCommNode.Nodes, tbGantry.Text, out gantryNode) != null)
+                {
+                    gantryNode.ForeColor = Color.Green;
+                    gantryNode.ImageIndex = 5;
+                    gantryNode.SelectedImageIndex = 5;
+                }
                 checkBoxMonitor.Checked = true;
             }
 

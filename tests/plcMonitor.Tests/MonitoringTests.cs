@@ -103,6 +103,15 @@ namespace plcMonitor.Tests
                 Assert.True(Get<CheckBox>(form, "checkBoxMinProgLaunched").Checked);
                 Assert.Equal(FormWindowState.Minimized, form.WindowState);
                 Assert.False(form.Visible);
+
+                // Monitor On Program Launch monitors the gantry of the saved Gantry field.
+                standIns.WriteIni("MONITORONLAUNCH=True\n[PLC]\nNAME=Press 21\nGANTRY=2\nSTATION=1\nIP=127.0.0.22\nDRIVER=EIP\nCONTROLLER=MICROLOGIX\nTABLE=N7:0\n");
+                form = standIns.Open();
+                TreeNode gantry = Get<TreeView>(form, "tree").Nodes[0].Nodes[1];
+
+                Assert.True(Get<CheckBox>(form, "checkBoxMonitor").Checked);
+                Assert.Equal(Color.Green, gantry.ForeColor);
+                Assert.True(((Group)gantry.Nodes[0].Nodes[0].Tag).Active);
             }
         }
 
